@@ -55,6 +55,7 @@ public static class Host {
 		}
 		var camera = new GameObject("Main Camera");
 		camera.transform.position = new Vector3(0, 0, -10);
+		var lens = camera.AddComponent<Camera>();
 		camera.AddComponent<SmoothFollow2DC>();
 		var tutorial = new GameObject("Tutorial").AddComponent<Tutorial>();
 		tutorial.Tute1 = text("Tute1.txt");
@@ -67,7 +68,7 @@ public static class Host {
 			var spawner = new GameObject("Spawner");
 			spawner.transform.parent = planet.transform;
 			var spawn = spawner.AddComponent<Spawn>();
-			spawn.theCamera = camera.AddComponent<Camera>();
+			spawn.theCamera = lens;
 			spawn.mateMesh = prefabs;
 			spawn.mateColour = colours;
 			spawn.mateVoice = voices;
@@ -76,7 +77,7 @@ public static class Host {
 		}
 		var spawn2 = planet.AddComponent<Spawn2>();
 		spawn2.spawnList = text("SpawnList.txt");
-		spawn2.theCamera = camera.AddComponent<Camera>();
+		spawn2.theCamera = lens;
 		spawn2.mateMesh = prefabs;
 		spawn2.mateColour = colours;
 		spawn2.mateVoiceImg = voices;
