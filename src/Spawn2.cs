@@ -24,8 +24,8 @@ public class Spawn2 : MonoBehaviour {
 	void Start () {
 		allSpawn = new List<GameObject>();
 		
-		// A trailing newline gives an empty last line, and int.Parse throws on it.
-		string[] temp = spawnList.text.Split("\n"[0]);
+		// Empty lines, such as the one after a trailing newline, are skipped.
+		string[] temp = spawnList.text.Split(new char[]{"\n"[0]}, System.StringSplitOptions.RemoveEmptyEntries);
 		
 		spawnConfig = new int[temp.Length][];
 		for(var j=0;j<temp.Length;j++){

@@ -86,6 +86,13 @@ public class GameTests {
 
 	[Fact]
 	public void spawnListFillsTheRingAndThePlayerReplacesOneTwin(){
+		// A list that ends with a newline, as most text files do, spawns the same.
+		Host.layout = "Spawn2";
+		Host.load("TestScene");
+		Object.FindObjectOfType<Spawn2>().spawnList.text += "\n";
+		Host.frame("");
+		Assert.Equal(54, live<Body>().Count);
+
 		play("Spawn2", "Z");
 		var bodies = live<Body>();
 		Assert.Equal(54, bodies.Count);
