@@ -25,14 +25,14 @@ public class Spawn2 : MonoBehaviour {
 		allSpawn = new List<GameObject>();
 		
 		// Empty lines, such as the one after a trailing newline, are skipped.
-		string[] temp = spawnList.text.Split(new char[]{"\n"[0]}, System.StringSplitOptions.RemoveEmptyEntries);
+		string[] lines = spawnList.text.Split(new char[]{'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
 		
-		spawnConfig = new int[temp.Length][];
-		for(var j=0;j<temp.Length;j++){
-			string[] temp2 = temp[j].Split(","[0]);
-			spawnConfig[j] = new int[temp2.Length];
-			for(var k=0;k<temp2.Length;k++){
-				spawnConfig[j][k] = int.Parse(temp2[k].ToString());	
+		spawnConfig = new int[lines.Length][];
+		for(var j=0;j<lines.Length;j++){
+			string[] fields = lines[j].Split(',');
+			spawnConfig[j] = new int[fields.Length];
+			for(var k=0;k<fields.Length;k++){
+				spawnConfig[j][k] = int.Parse(fields[k]);	
 			}
 		}
 		
