@@ -123,13 +123,13 @@ public class Spawn2 : MonoBehaviour {
 		var newBody = Instantiate(mateMesh[(int)newMind.myTraits.theShape-1], placeTemp, transform.rotation) as GameObject;	
 		
 		Debug.Log(newBody+" - "+newBody.GetComponent<Body>());
-		newBody.gameObject.GetComponent<Body>().theMind = newMind;
-		newBody.gameObject.renderer.material.color = mateColour[(int)newMind.myTraits.theColour-1];
+		newBody.GetComponent<Body>().theMind = newMind;
+		newBody.renderer.material.color = mateColour[(int)newMind.myTraits.theColour-1];
 		foreach(Transform child in newBody.transform){
 		    if(child.gameObject.name == "Voice"){
 				Debug.Log(child.gameObject);
-				newBody.gameObject.GetComponent<Body>().theVoice = child.gameObject;
-				Debug.Log(newBody.gameObject.GetComponent<Body>().theVoice);
+				newBody.GetComponent<Body>().theVoice = child.gameObject;
+				Debug.Log(newBody.GetComponent<Body>().theVoice);
 			}
 		}
 		newBody.GetComponent<Body>().theVoice.renderer.material = mateVoiceImg[(int)newMind.myTraits.theVoice-1];
