@@ -145,17 +145,17 @@ public class Spawn2 : MonoBehaviour {
 	/// </summary>
 	private void removeOneDupe(GameObject keeper){
 		Trait keeperTrait = keeper.GetComponent<Body>().theMind.myTraits;
-		var go = false;
+		var removed = false;
 		for(var i=0;i<allSpawn.Count;i++){
 			Trait otherTrait = allSpawn[i].GetComponent<Body>().theMind.myTraits;
 			if(allSpawn[i] != keeper &&
 				otherTrait.theColour == keeperTrait.theColour && 
 				otherTrait.theShape == keeperTrait.theShape &&
 				otherTrait.theVoice == keeperTrait.theVoice &&
-				 !go){
+				 !removed){
 				Destroy(allSpawn[i]);
 				allSpawn.RemoveAt(i);
-				go = true;
+				removed = true;
 			}
 			else if(allSpawn[i] == null)
 				allSpawn.RemoveAt(i);
