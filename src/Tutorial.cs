@@ -34,11 +34,7 @@ public class Tutorial : MonoBehaviour {
 			 
 			for (int y = 0; y < texture.height; ++y) {
 	            for (int x = 0; x < texture.width; ++x) {
-	                float val = Random.value;
-					
-	                Color color = Color.white;
-					
-	                texture.SetPixel(x, y, color);
+	                texture.SetPixel(x, y, Color.white);
 	            }
 	        }
 	        texture.Apply();

@@ -189,7 +189,6 @@ namespace UnityEngine {
 		static System.Random source = new System.Random();
 		public static int Range(int min, int max){ return source.Next(min, max); }
 		public static float Range(float min, float max){ return min + (float)source.NextDouble() * (max - min); }
-		public static float value { get { return (float)source.NextDouble(); } }
 	}
 
 	public static class Debug {
